@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class BookTable : MonoBehaviour {
+	public GameObject RowContainer;
+	public GameObject BookRowPrefab;
+
+    /// <summary>
+    /// Rows are built with indexes 0 to 31, and each index reads charaNums.
+    /// </summary>
+    const int ConutNum = 32;
+
+	void Start () 
+	{
+        for (var i = 0; i < ConutNum; i++)
+        {
+            var obj = Instantiate(BookRowPrefab);
+            obj.GetComponent<BookRow>().Row = i;
+            obj.transform.SetParent(RowContainer.transform);
+		}
+	}
+
+	void Update () {
+	
+	}
+}
