@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Only stores an app id set in the inspector.
+/// Hands the app id set in the inspector to the native side at start.
 /// </summary>
 public class AppBankTallariaManager : MonoBehaviour
 {
@@ -9,7 +9,7 @@ public class AppBankTallariaManager : MonoBehaviour
 
 	void Start ()
 	{
-	
+		OsAdapter.setAppBankTallariaAppId (appBankTallariaAppId);
 	}
 
 	void Update ()
