@@ -12,7 +12,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static readonly List<GameObject> live = new List<GameObject> ();
-		internal static readonly List<Component> pending = new List<Component> ();
+		internal static readonly List<MonoBehaviour> pending = new List<MonoBehaviour> ();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
 		internal static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>> ();
 		/// <summary>Running animations (tweens) by what they drive; each step returns false once it has ended.</summary>
@@ -109,9 +109,9 @@ namespace UnityEngine
 			var starting = new List<MonoBehaviour> ();
 			do {
 				List<MonoBehaviour> batch;
-				while ((batch = pending.Where (c => c.gameObject.activeInHierarchy).OfType<MonoBehaviour> ().ToList ()).Count > 0) {
+				while ((batch = pending.Where (c => c.gameObject.activeInHierarchy).ToList ()).Count > 0) {
 					var inBatch = new HashSet<Component> (batch);
-					pending.RemoveAll (c => !(c is MonoBehaviour) || inBatch.Contains (c));
+					pending.RemoveAll (inBatch.Contains);
 					foreach (MonoBehaviour behaviour in batch.Where (b => !b.destroyed)) {
 						behaviour.awoken = true;
 						Call (behaviour, "Awake");
@@ -219,7 +219,7 @@ namespace UnityEngine
 				Call (behaviour, "OnDestroy");
 			}
 			component.destroyed = true;
-			pending.Remove (component);
+			pending.Remove (behaviour);
 			coroutines.RemoveAll (c => c.owner == component);
 		}
 

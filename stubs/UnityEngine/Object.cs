@@ -94,8 +94,8 @@ namespace UnityEngine
 			Component component = (Component)Activator.CreateInstance (type, true);
 			component.gameObject = this;
 			components.Add (component);
-			if (live) {
-				Engine.pending.Add (component);
+			if (live && component is MonoBehaviour) {
+				Engine.pending.Add ((MonoBehaviour)component);
 			}
 			return component;
 		}
