@@ -78,12 +78,7 @@ namespace Example
 			Add<SceneManager> (Make ("SceneManager"));
 
 			PanelManager panelManager = Add<PanelManager> (Make ("PanelManager", null, 320, 568));
-			GameObject[] bases = Board (panelManager.transform, panelManager);
-			panelManager.panelOneBase = bases [0];
-			panelManager.panelWideBase = bases [1];
-			panelManager.panelTallBase = bases [2];
-			panelManager.panelBigBase = bases [3];
-			panelManager.panelCornerBase = bases [4];
+			Board (panelManager, panelManager);
 			panelManager.MessageDialogPrefab = messageDialog;
 			panelManager.MessageToastPrefab = toast;
 			panelManager.CutinCharaPrefab = cutinChara;
@@ -151,10 +146,14 @@ namespace Example
 			return root;
 		}
 
-		/// <summary>The five bases of a board, children in grid order: 25 tiles, 20 wide, 20 tall, 16 big, 16 corner joins.</summary>
-		static GameObject[] Board (Transform parent, PanelManager panelManager)
+		/// <summary>The five bases of a board, children in grid order: 25 tiles, 20 wide, 20 tall, 16 big, 16 corner joins; bound to the owner's panel...Base fields.</summary>
+		static void Board (Component owner, PanelManager panelManager)
 		{
-			GameObject[] bases = { Make ("PanelOneBase", parent), Make ("PanelWideBase", parent), Make ("PanelTallBase", parent), Make ("PanelBigBase", parent), Make ("PanelCornerBase", parent) };
+			GameObject[] bases = new[] { "panelOneBase", "panelWideBase", "panelTallBase", "panelBigBase", "panelCornerBase" }.Select (field => {
+				GameObject panelBase = Make (field, owner.transform);
+				Set (owner, field, panelBase);
+				return panelBase;
+			}).ToArray ();
 			for (int i = 0; i < 25; i++) {
 				PanelOne (bases [0].transform, panelManager);
 			}
@@ -174,7 +173,6 @@ namespace Example
 				corner.typeSpritesLT = corner.typeSpritesRT = corner.typeSpritesLB = corner.typeSpritesRB = Colours;
 				corner.panelCornerSprite = Add<SpriteRenderer> (Make ("Corner", corner.transform));
 			}
-			return bases;
 		}
 
 		static PanelOne PanelOne (Transform parent, PanelManager panelManager)
@@ -197,11 +195,11 @@ namespace Example
 			foreach (string part in new[] { "Back", "Face", "Front", "Eye", "Pupil", "Mouth" }) {
 				GameObject layer = Make (part, chara.transform);
 				if (kind == "Image") {
-					typeof(T).GetField (part + kind).SetValue (chara, Add<Image> (layer));
+					Set (chara, part + kind, Add<Image> (layer));
 				} else {
 					SpriteRenderer spriteRenderer = Add<SpriteRenderer> (layer);
 					spriteRenderer.sortingLayerName = "Chara";
-					typeof(T).GetField (part + kind).SetValue (chara, spriteRenderer);
+					Set (chara, part + kind, spriteRenderer);
 				}
 			}
 			return chara;
@@ -247,44 +245,45 @@ namespace Example
 
 		static RecordRow RecordRow (GameObject gameObject, GameObject recordPrefab)
 		{
-			RecordRow row = Add<RecordRow> (gameObject);
-			Add<Button> (gameObject);
-			row.chara = Chara<Chara> (gameObject.transform, "Image");
-			row.RecordLabel = Label (gameObject.transform, "Record");
-			row.RankLabel = Label (gameObject.transform, "Rank");
-			row.panelOneSprites = row.panelWideSprites = RowSprites;
-			row.panelOneImages = new[] { Add<Image> (Make ("PanelOne", gameObject.transform)) };
-			row.panelWideImages = new[] { Add<Image> (Make ("PanelWide", gameObject.transform)) };
+			RecordRow row = Row<RecordRow> (gameObject, "RecordLabel", "RankLabel");
 			row.RecordPrefab = recordPrefab;
 			return row;
+		}
+
+		/// <summary>A book or record row: a button with a character, two labels and the row's panel images.</summary>
+		static T Row<T> (GameObject gameObject, params string[] labels) where T : Component
+		{
+			T row = Add<T> (gameObject);
+			Add<Button> (gameObject);
+			Set (row, "chara", Chara<Chara> (gameObject.transform, "Image"));
+			foreach (string label in labels) {
+				Set (row, label, Label (gameObject.transform, label));
+			}
+			foreach (string part in new[] { "panelOne", "panelWide" }) {
+				Set (row, part + "Sprites", RowSprites);
+				Set (row, part + "Images", new[] { Add<Image> (Make (part, gameObject.transform)) });
+			}
+			return row;
+		}
+
+		static void Set (object target, string field, object value)
+		{
+			target.GetType ().GetField (field).SetValue (target, value);
 		}
 
 		static GameObject Record ()
 		{
 			Record record = Add<Record> (Make ("Record", null, 320, 568));
-			GameObject[] bases = Board (record.transform, null);
-			record.panelOneBase = bases [0];
-			record.panelWideBase = bases [1];
-			record.panelTallBase = bases [2];
-			record.panelBigBase = bases [3];
-			record.panelCornerBase = bases [4];
+			Board (record, null);
 			return record.gameObject;
 		}
 
 		static GameObject BookRow ()
 		{
-			GameObject root = Make ("BookRow");
-			BookRow row = Add<BookRow> (root);
-			Add<Button> (root);
-			row.chara = Chara<Chara> (root.transform, "Image");
-			row.LeftLabel = Label (root.transform, "Left");
-			row.RightLabel = Label (root.transform, "Right");
-			row.panelOneSprites = row.panelWideSprites = RowSprites;
-			row.panelOneImages = new[] { Add<Image> (Make ("PanelOne", root.transform)) };
-			row.panelWideImages = new[] { Add<Image> (Make ("PanelWide", root.transform)) };
+			BookRow row = Row<BookRow> (Make ("BookRow"), "LeftLabel", "RightLabel");
 			row.CutinCharaPrefab = cutinChara;
-			row.VoiceAudio = Add<AudioSource> (root);
-			return root;
+			row.VoiceAudio = Add<AudioSource> (row.gameObject);
+			return row.gameObject;
 		}
 	}
 }

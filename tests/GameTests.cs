@@ -89,6 +89,7 @@ public class GameTests
 		Assert.Equal (2 + 1 + 1, World.Eggs);
 		Assert.Contains ("[toast] 100 turn course. 1 egg get.", screen);
 		Assert.Contains ("[toast] 1 egg get.", screen);
+		Assert.Null (World.Find<MessageToast> ());
 	}
 
 	[Fact]
