@@ -66,8 +66,9 @@ namespace Example
 			string[] words = line.Trim ().Split (new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 			string name = words.Length > 0 ? words [0] : "";
 			int number;
-			bool hasNumber = words.Length > 1 && int.TryParse (words [1], out number);
-			number = hasNumber ? int.Parse (words [1]) : -1;
+			if (words.Length < 2 || !int.TryParse (words [1], out number)) {
+				number = -1;
+			}
 
 			PanelManager panelManager = Find<PanelManager> ();
 			MessageDialog dialog = Find<MessageDialog> ();

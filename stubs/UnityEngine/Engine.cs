@@ -80,7 +80,7 @@ namespace UnityEngine
 				Call (behaviour, "Update");
 			}
 			foreach (var animation in animations.ToList ()) {
-				if (animations.TryGetValue (animation.Key, out var step) && step == animation.Value && !step (Time.deltaTime)) {
+				if (!animation.Value (Time.deltaTime)) {
 					animations.Remove (animation.Key);
 				}
 			}
@@ -175,7 +175,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<Object> Find (Type type)
 		{
-			foreach (GameObject go in live.Where (g => g.activeInHierarchy && !g.destroyed).ToList ()) {
+			foreach (GameObject go in live.Where (g => g.activeInHierarchy).ToList ()) {
 				if (type == typeof(GameObject)) {
 					yield return go;
 				}
