@@ -65,6 +65,7 @@ namespace Example
 		{
 			string[] words = line.Trim ().Split (new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 			string name = words.Length > 0 ? words [0] : "";
+			string voice = "";
 			int number;
 			if (words.Length < 2 || !int.TryParse (words [1], out number)) {
 				number = -1;
@@ -123,7 +124,9 @@ namespace Example
 					return string.Format ("no {0} {1}", name, words.Length > 1 ? words [1] : "given");
 				}
 				if (name == "row") {
-					rows.GetChild (number).GetComponent<BookRow> ().OnPushBookRow ();
+					BookRow row = rows.GetChild (number).GetComponent<BookRow> ();
+					row.OnPushBookRow ();
+					voice = Find<CutinChara> () != null ? "\n[voice] " + row.VoiceAudio.clip : "";
 				} else {
 					rows.GetChild (number).GetComponent<RecordRow> ().OnPushRecordRow ();
 				}
@@ -163,7 +166,7 @@ namespace Example
 				return "unknown command: " + line.Trim () + "\n" + Help;
 			}
 			Run ();
-			return Screen ();
+			return Screen () + voice;
 		}
 
 		/// <summary>The labels, the board top row first, and the text of whatever is open.</summary>
@@ -196,9 +199,6 @@ namespace Example
 			foreach (BookRow row in UnityEngine.Object.FindObjectsOfType<BookRow> ()) {
 				screen.AppendFormat ("[book {0}] {1} | {2}{3}\n", row.transform.GetSiblingIndex (), row.LeftLabel.text.Replace ("\n", " "), row.RightLabel.text.Replace ("\n", " "),
 					row.chara.FaceImage.color.Equals (Color.black) ? " (silhouette)" : "");
-				if (row.VoiceAudio.isPlaying) {
-					screen.AppendLine ("[voice] " + row.VoiceAudio.clip);
-				}
 			}
 			foreach (CutinChara cutin in UnityEngine.Object.FindObjectsOfType<CutinChara> ()) {
 				screen.AppendFormat ("[cut-in] portrait {0}  {1}  {2}  {3}\n", cutin.FaceImage.sprite, cutin.LevelLabel.text.Replace ("\n", " "), cutin.EraserLabel.text.Replace ("\n", " "), cutin.VoiceLabel.text);
