@@ -21,7 +21,13 @@ namespace Example
 		{
 			Console.OutputEncoding = Encoding.UTF8;
 			if (args.Length > 0) {
-				UnityEngine.Random.InitState (int.Parse (args [0]));
+				int seed;
+				if (!int.TryParse (args [0], out seed)) {
+					Console.Error.WriteLine ("the seed must be a whole number, not " + args [0]);
+					Environment.ExitCode = 2;
+					return;
+				}
+				UnityEngine.Random.InitState (seed);
 			}
 			Start ();
 			Console.WriteLine (Screen ());
@@ -160,7 +166,12 @@ namespace Example
 				if (method == null) {
 					return "native needs a reply method of OsAdapter and its JSON, e.g. native didReview {\"complationId\":0,\"isSuccess\":true}";
 				}
-				method.Invoke (adapter, new object[] { words [2] });
+				try {
+					method.Invoke (adapter, new object[] { words [2] });
+				} catch (System.Reflection.TargetInvocationException e) {
+					Debug.Log (e.InnerException);
+					return string.Format ("native reply failed: {0}: {1}", e.InnerException.GetType ().Name, e.InnerException.Message);
+				}
 				break;
 			default:
 				return "unknown command: " + line.Trim () + "\n" + Help;

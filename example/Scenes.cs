@@ -117,7 +117,7 @@ namespace Example
 			Add<OsAdapter> (root);
 			Add<FadeManager> (root);
 			Add<FpsChanger> (root);
-			Add<AppBankTallariaManager> (root);
+			Add<AppBankTallariaManager> (root).appBankTallariaAppId = "example-app-id";
 		}
 
 		static void BookScene ()

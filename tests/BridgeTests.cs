@@ -52,7 +52,13 @@ public class BridgeTests
 		Game.Command ("native didSelectDialog {\"complationId\":" + select + ",\"isYes\":true}");
 		Game.Command ("native didShareAnyService {\"complationId\":" + share + ",\"isSuccess\":true}");
 
-		Assert.Equal (new[] { "select False", "twitter False", "second review False", "sns LINE True", "select True", "share True" }, heard);
+		Assert.Equal (new[] { "twitter True", "second review False", "sns LINE True", "select True", "share True" }, heard);
+		Assert.True (World.Called ("native jp.co.spaghetti.unity.UnityAdapter.showReviewAlert " + review + " t m y n today"));
+		Assert.True (World.Called ("native jp.co.spaghetti.unity.UnityAdapter.shareWithAnyService url image " + share));
+
+		Assert.Equal ("native reply failed: NullReferenceException: Object reference not set to an instance of an object.", Game.Command ("native didReview {\"complationId\":" + (review + 2) + ",\"isSuccess\":true}"));
+		Assert.StartsWith ("native reply failed: ", Game.Command ("native didReview {oops"));
+		Assert.Equal (5, heard.Count);
 	}
 
 	/// <summary>Answers one request on 127.0.0.1 (as the proxy that http_proxy names) and hands back its request line.</summary>

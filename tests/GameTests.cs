@@ -15,6 +15,7 @@ public class GameTests
 		Assert.Equal ("0", World.Find<TurnManager> ().turnLabel.text);
 		Assert.Equal (World.Panels.GetScore ().ToString ("#,###0"), World.Find<ScoreManager> ().scoreLabel.text);
 		Assert.True (World.Called ("message"));
+		Assert.True (World.Called ("native jp.co.spaghetti.unity.UnityAdapter.setAppBankTallariaAppId example-app-id"));
 
 		World.Lay (World.Checkerboard ().Select ((id, i) => i < 2 ? World.Green : id).ToArray ());
 		Game.Command ("tap 1");
@@ -177,6 +178,7 @@ public class GameTests
 		Assert.Equal (0, volume);
 
 		int review = (int)typeof(OsAdapter).GetField ("reviewComplationNum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue (null) - 1;
+		Assert.True (World.Called ("native jp.co.spaghetti.unity.UnityAdapter.showReviewAlert " + review + " Game Review"));
 		Assert.Contains ("[toast] レビューありがとう！", Game.Command ("native didReview {\"complationId\":" + review + ",\"isSuccess\":true}"));
 
 		Game.Command ("restart");
