@@ -1,7 +1,5 @@
 // Stand-in for the ad network's Unity SDK (an ad service, not rebuilt): it records and prints each
 // request; no ad is shown.
-using System.Collections.Generic;
-
 public class AdfurikunBannerAd
 {
 	public enum AndroidTransition
@@ -17,13 +15,12 @@ public class AdfurikunUtility
 
 	/// <summary>The device's pixel density; the host may set another.</summary>
 	public float density = 2f;
-	readonly List<string> customSizeAds = new List<string> ();
+	int customSizeAdCount;
 
 	public int addCustomSizeAd (string appId, float x, float y, float width, float height, AdfurikunBannerAd.AndroidTransition transition, bool visible)
 	{
-		customSizeAds.Add (appId);
 		StandIns.Record (string.Format ("ad addCustomSizeAd {0} {1} {2} {3} {4}", appId, x, y, width, height));
-		return customSizeAds.Count - 1;
+		return customSizeAdCount++;
 	}
 
 	public void showCustomSizeAd (int index) { StandIns.Record ("ad showCustomSizeAd " + index); }

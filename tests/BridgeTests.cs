@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Example;
@@ -13,11 +12,6 @@ using Xunit;
 
 public class BridgeTests
 {
-	static int NextId (string counter)
-	{
-		return (int)typeof(OsAdapter).GetField (counter, BindingFlags.NonPublic | BindingFlags.Static).GetValue (null);
-	}
-
 	[Fact]
 	public void OneAdapterStaysAcrossSceneLoads ()
 	{
@@ -38,8 +32,8 @@ public class BridgeTests
 	{
 		World.New ();
 		var heard = new List<string> ();
-		int review = NextId ("reviewComplationNum"), sns = NextId ("snsShareComplationNum");
-		int select = NextId ("selectComplationNum"), share = NextId ("shareWithAnyServiceComplationNum");
+		int review = World.NextId ("reviewComplationNum"), sns = World.NextId ("snsShareComplationNum");
+		int select = World.NextId ("selectComplationNum"), share = World.NextId ("shareWithAnyServiceComplationNum");
 		OsAdapter.showReviewAlert ("t", "m", "y", "n", "today", ok => heard.Add ("review " + ok));
 		OsAdapter.showReviewAlert ("t", "m", "y", "n", "today", ok => heard.Add ("second review " + ok));
 		OsAdapter.snsShare ("t", "m", (type, ok) => heard.Add ("sns " + type + " " + ok));
@@ -93,14 +87,14 @@ public class BridgeTests
 			adapter.SettingJsonEnable = true;
 			adapter.aplinkId = "app1";
 			Engine.Step ();
-			int next = NextId ("reviewComplationNum");
+			int next = World.NextId ("reviewComplationNum");
 			adapter.StartCoroutine (OsAdapter.ShowReviewAlertWhenSettingEnable ("t", "m", "y", "n", "today", ok => { }));
 			for (var clock = Stopwatch.StartNew (); Engine.Busy && clock.Elapsed.TotalSeconds < 30;) {
 				Engine.Step ();
 				Thread.Sleep (1);
 			}
 			Assert.False (Engine.Busy);
-			reviewShown = NextId ("reviewComplationNum") == next + 1;
+			reviewShown = World.NextId ("reviewComplationNum") == next + 1;
 			return adapter;
 		} finally {
 			Environment.SetEnvironmentVariable ("http_proxy", null);

@@ -177,7 +177,7 @@ public class GameTests
 		mixer.GetFloat ("BGMVolume", out volume);
 		Assert.Equal (0, volume);
 
-		int review = (int)typeof(OsAdapter).GetField ("reviewComplationNum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue (null) - 1;
+		int review = World.NextId ("reviewComplationNum") - 1;
 		Assert.True (World.Called ("native jp.co.spaghetti.unity.UnityAdapter.showReviewAlert " + review + " Game Review"));
 		Assert.Contains ("[toast] レビューありがとう！", Game.Command ("native didReview {\"complationId\":" + review + ",\"isSuccess\":true}"));
 

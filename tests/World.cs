@@ -58,4 +58,10 @@ static class World
 	}
 
 	public static bool Called (string call) { return StandIns.Calls.Any (c => c.StartsWith (call)); }
+
+	/// <summary>The id that OsAdapter's next request of a kind will carry (its private counter).</summary>
+	public static int NextId (string counter)
+	{
+		return (int)typeof(OsAdapter).GetField (counter, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue (null);
+	}
 }
