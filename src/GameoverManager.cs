@@ -31,7 +31,9 @@ public class GameoverManager : MonoBehaviour
 		// The review prompt appears only after more than five recorded games.
 		if (SingletonMonoBehaviour<GameData>.Instance.saveData.recordDatas.Length > 5) {
 			OsAdapter.showReviewAlert ("Game Review", "ゲームを遊んでくれてありがとう！要望・感想をぜひレビューに書き込んで下さい！", "レビューする", "しない", "今日はしない", (bool success) => {
-				MessageToast.Show("レビューありがとう！", 3f, 0.3f, 0.3f);
+				if (success) {
+					MessageToast.Show("レビューありがとう！", 3f, 0.3f, 0.3f);
+				}
 			});
 			
 		}

@@ -355,6 +355,7 @@ public class OsAdapter : SingletonMonoBehaviour<OsAdapter> {
                 Debug.LogError("SettingJson Json wrong");
             }
         }
+        www.Dispose();
         
         settingJsonAlready = true;
     }

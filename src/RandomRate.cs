@@ -26,6 +26,13 @@ public class RandomRate : MonoBehaviour
 			}
 		}
 
+		// Random.value can be 1, or rounding can leave a remainder: the last weighted index is picked.
+		for (int i = rates.Length - 1; i >= 0; i--) {
+			if (rates [i] > 0) {
+				return i;
+			}
+		}
+
 		// エラー
 		return 0;
 	}

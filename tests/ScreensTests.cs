@@ -95,11 +95,12 @@ public class ScreensTests
 	public void CameraSavesAScreenshotAndSharesIt ()
 	{
 		World.New ();
-		Game.Command ("camera");
 		string path = Application.persistentDataPath + "/screenshot.jpeg";
-		Assert.True (File.Exists (path));
+		File.WriteAllText (path, "the last capture");
+		Game.Command ("camera");
 		string share = StandIns.Calls.Single (c => c.StartsWith ("share"));
-		Assert.EndsWith ("Now on play! http://share.example/d/app/s " + path, share);
+		Assert.EndsWith ("Now on play! http://share.example/d/app/s " + path + " (" + File.ReadAllBytes (path).Length + " bytes)", share);
+		Assert.NotEqual ("the last capture", File.ReadAllText (path));
 	}
 
 	[Fact]

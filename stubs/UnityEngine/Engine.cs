@@ -25,6 +25,8 @@ namespace UnityEngine
 		internal static string levelToLoad;
 		internal static int frame;
 		internal static double time;
+		/// <summary>What the engine does after the frame's end-of-frame coroutines (a screenshot capture).</summary>
+		internal static Action frameEnd;
 
 		/// <summary>Builds an asset (a prefab): objects made inside get no lifecycle and no Find returns them.</summary>
 		public static T Asset<T> (Func<T> build)
@@ -48,6 +50,7 @@ namespace UnityEngine
 			destroys.Clear ();
 			animations.Clear ();
 			levelToLoad = null;
+			frameEnd = null;
 			frame = 0;
 			time = 0;
 		}
@@ -86,6 +89,11 @@ namespace UnityEngine
 			}
 			ResumeCoroutines (false);
 			ResumeCoroutines (true);
+			Action end = frameEnd;
+			frameEnd = null;
+			if (end != null) {
+				end ();
+			}
 			foreach (var destroy in destroys.ToList ()) {
 				if (destroy.Value <= time + 1e-6) {
 					destroys.Remove (destroy);
