@@ -64,7 +64,7 @@ public class BookRow : MonoBehaviour {
 		// The cut-in and voice play only for characters collected at least once.
 		if(SingletonMonoBehaviour<GameData>.Instance.saveData.charaNums[row] > 0)
 		{
-			var obj = Instantiate(CutinCharaPrefab) as GameObject;
+			var obj = Instantiate(CutinCharaPrefab);
 			var cutinChara = obj.GetComponent<CutinChara>();
 			cutinChara.CharaId = row;
 

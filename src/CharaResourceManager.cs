@@ -296,7 +296,7 @@ public class CharaResourceManager : SingletonMonoBehaviour<CharaResourceManager>
 	/// </summary>
 	public Color GetColorWithHexString (string hexString)
 	{
-		Color color = new Color ();
+		Color color;
 
 
 		if (Color.TryParseHexString (hexString, out color)) {

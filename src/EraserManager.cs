@@ -44,7 +44,7 @@ public class EraserManager : SingletonMonoBehaviour<EraserManager>
 	/// </summary>
 	public IEnumerator UseEraser (Transform parent, Chara chara)
 	{
-		GameObject cutinObject = Instantiate (cutinPrefab) as GameObject;
+		GameObject cutinObject = Instantiate (cutinPrefab);
 
 		yield return new WaitForSeconds (2.5f);
 		Destroy (cutinObject);
@@ -52,7 +52,7 @@ public class EraserManager : SingletonMonoBehaviour<EraserManager>
 
 
 
-		GameObject eraserObject = Instantiate (eraserPrefab) as GameObject;
+		GameObject eraserObject = Instantiate (eraserPrefab);
 		eraserObject.transform.position = parent.position;
 		// Mirrors the eraser horizontally when the target lies right of x = 320.
 		if (eraserObject.transform.position.x > 320f) {
@@ -61,7 +61,7 @@ public class EraserManager : SingletonMonoBehaviour<EraserManager>
 
 		yield return new WaitForSeconds (0.7f);
 
-		GameObject stickEffectObject = Instantiate (stickEffectPrefab) as GameObject;
+		GameObject stickEffectObject = Instantiate (stickEffectPrefab);
 		stickEffectObject.transform.parent = parent;
 		stickEffectObject.transform.localPosition = new Vector3 (0f, 60f);
 

@@ -55,8 +55,7 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 	public void AddCurrentScore ()
 	{
 
-		RecordData newRecordData;
-		newRecordData = new RecordData ();
+		RecordData newRecordData = new RecordData ();
 
 
 		newRecordData.score = SingletonMonoBehaviour<PanelManager>.Instance.GetScore ();

@@ -386,8 +386,7 @@ public class OsAdapter : SingletonMonoBehaviour<OsAdapter> {
             }
             
             var iosBuild = ios[BuildVersion] as Dictionary<string, object>;
-            bool enable = (long)iosBuild["review"] != 0;
-            return enable;
+            return (long)iosBuild["review"] != 0;
         }
     }
     /// <summary>

@@ -424,7 +424,7 @@ public class PanelManager : SingletonMonoBehaviour<PanelManager> {
 
 		SingletonMonoBehaviour<GameData>.Instance.AddCurrentScore();
 
-		GameObject dialogObject = Instantiate(GameoverPrefab);
+		Instantiate(GameoverPrefab);
 	}
 
 	IEnumerator CheckErase (PanelGroup panelGroup) {
@@ -668,12 +668,10 @@ public class PanelManager : SingletonMonoBehaviour<PanelManager> {
 
 	public static int GetNum (int id) {
 		if (id < 128) {
-			int num = id % 32 + 1;
-			return num;
+			return id % 32 + 1;
 		}
 		else {
-			int num = id % 10000;
-			return num;
+			return id % 10000;
 		}
 	}
 
@@ -771,9 +769,7 @@ public class PanelManager : SingletonMonoBehaviour<PanelManager> {
 
 		for (int index = 0; index < panelGroup.PanelCount; ++index) {
 			int panelIndex = panelGroup.GetPanelIndex(index);
-			int id = panelIds[panelIndex];
-			int n = GetNum(id);
-			num += n;
+			num += GetNum(panelIds[panelIndex]);
 		}
 
 		if (GetLevel(CalcPanelId(0, num, 0)) == 10) {

@@ -206,11 +206,9 @@ public class Record : MonoBehaviour {
 	/// </summary>
 	public static int GetNum(int id) {
 		if (id < 128) {
-			int n = id % 32 + 1;
-			return n;
+			return id % 32 + 1;
 		} else {
-			var n = id % 10000;
-			return n;
+			return id % 10000;
 		}
 	}
 

@@ -39,8 +39,6 @@ public class Serialize
 		
 		MemoryStream memoryStream = new MemoryStream (System.Convert.FromBase64String (base64));
 		
-		T t = (T)binaryFormatter.Deserialize (memoryStream);
-
-		return t;
+		return (T)binaryFormatter.Deserialize (memoryStream);
 	}
 }
