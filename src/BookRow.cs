@@ -43,7 +43,7 @@ public class BookRow : MonoBehaviour {
 			}
 			else
 			{
-				RightLabel.text = string.Format("");
+				RightLabel.text = string.Empty;
 				LeftLabel.text = string.Format("Lv{0}\n？？？", value + 1);
 
 				foreach(SpriteRenderer image in chara.GetComponentsInChildren<SpriteRenderer>())

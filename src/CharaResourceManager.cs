@@ -114,15 +114,15 @@ public class CharaResourceManager : SingletonMonoBehaviour<CharaResourceManager>
 			break;
 
 		case PartsType.NormalEye:
-			fileName = string.Format ("Images/Charas/chara_normal_eye");
+			fileName = "Images/Charas/chara_normal_eye";
 			break;
 
 		case PartsType.NormalPupil:
-			fileName = string.Format ("Images/Charas/chara_normal_pupil");
+			fileName = "Images/Charas/chara_normal_pupil";
 			break;
 
 		case PartsType.NormalMouth:
-			fileName = string.Format ("Images/Charas/chara_normal_mouth");
+			fileName = "Images/Charas/chara_normal_mouth";
 			// Id 0 takes another character's layer as its mouth instead of the shared mouth.
 			if (charaId == 0) {
 				fileName = "Images/Charas/06-2";
@@ -153,15 +153,15 @@ public class CharaResourceManager : SingletonMonoBehaviour<CharaResourceManager>
 			break;
 
 		case PartsType.CutinEye:
-			fileName = string.Format ("Images/CutinCharas/chara_normal_eye");
+			fileName = "Images/CutinCharas/chara_normal_eye";
 			break;
 
 		case PartsType.CutinPupil:
-			fileName = string.Format ("Images/CutinCharas/chara_normal_pupil");
+			fileName = "Images/CutinCharas/chara_normal_pupil";
 			break;
 
 		case PartsType.CutinMouth:
-			fileName = string.Format ("Images/CutinCharas/chara_normal_mouth");
+			fileName = "Images/CutinCharas/chara_normal_mouth";
 			if (charaId == 0) {
 				fileName = "Images/CutinCharas/06-2";
 			}
@@ -170,23 +170,23 @@ public class CharaResourceManager : SingletonMonoBehaviour<CharaResourceManager>
 
 
 		case PartsType.DamageEye:
-			fileName = string.Format ("Images/Charas/chara_shock_eye");
+			fileName = "Images/Charas/chara_shock_eye";
 			break;
 
 		case PartsType.DamagePupil:
-			fileName = string.Format ("Images/Charas/chara_shock_pupil");
+			fileName = "Images/Charas/chara_shock_pupil";
 			break;
 
 		case PartsType.DamageMouth:
-			fileName = string.Format ("Images/Charas/chara_shock_mouth");
+			fileName = "Images/Charas/chara_shock_mouth";
 			break;
 
 		case PartsType.HappyEye:
-			fileName = string.Format ("Images/Charas/chara_happy_eye");
+			fileName = "Images/Charas/chara_happy_eye";
 			break;
 
 		case PartsType.HappyMouth:
-			fileName = string.Format ("Images/Charas/chara_happy_mouth");
+			fileName = "Images/Charas/chara_happy_mouth";
 			break;
 
 
