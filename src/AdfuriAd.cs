@@ -35,13 +35,13 @@ public class AdfuriAd : MonoBehaviour
 		// Screen y counts up from the bottom here. It is flipped so the ad position uses a
 		// top-left origin.
 		posInScreen.y = Screen.height - posInScreen.y;
-		Vector2 pixcelSize = GetAdSize(adType);
+		Vector2 pixelSize = GetAdSize(adType);
 		float density = AdfurikunUtility.instance.density;
 		// Sizes are scaled by density, and the origin is shifted by half the size so the ad is
 		// centred on the object. Example: Banner 320x50 at density 2 gives 640x100, starting 320
 		// px left of centre.
-		Vector2 pos = new Vector2(posInScreen.x - (pixcelSize.x * density) / 2f, posInScreen.y - (pixcelSize.y * density) / 2f);
-		Vector2 size = new Vector2(pixcelSize.x * density, pixcelSize.y * density);
+		Vector2 pos = new Vector2(posInScreen.x - (pixelSize.x * density) / 2f, posInScreen.y - (pixelSize.y * density) / 2f);
+		Vector2 size = new Vector2(pixelSize.x * density, pixelSize.y * density);
 		adIndex = AdfurikunUtility.instance.addCustomSizeAd(appId, pos.x, pos.y, size.x, size.y,
 															AdfurikunBannerAd.AndroidTransition.Scrolling, true);
 		

@@ -7,11 +7,11 @@ public class BookTable : MonoBehaviour {
     /// <summary>
     /// Rows are built with indexes 0 to 31, and each index reads charaNums.
     /// </summary>
-    const int ConutNum = 32;
+    const int CountNum = 32;
 
 	void Start () 
 	{
-        for (var i = 0; i < ConutNum; i++)
+        for (var i = 0; i < CountNum; i++)
         {
             var obj = Instantiate(BookRowPrefab);
             obj.GetComponent<BookRow>().Row = i;

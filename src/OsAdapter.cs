@@ -95,9 +95,9 @@ public class OsAdapter : SingletonMonoBehaviour<OsAdapter> {
     /// booleans as bool, hence the casts before narrowing to the int key.
     /// </summary>
     public void didReview(string message) {
-        var tuple = (Json.Deserialize(message) as IDictionary<string, System.Object>);
-        long complationId = (long)tuple["complationId"];
-        bool isSuccess = (bool)tuple["isSuccess"];
+        var json = (Json.Deserialize(message) as IDictionary<string, System.Object>);
+        long complationId = (long)json["complationId"];
+        bool isSuccess = (bool)json["isSuccess"];
         
         // The callback stays in the table after it runs, so a second reply for the same id calls
         // it again.
@@ -137,10 +137,10 @@ public class OsAdapter : SingletonMonoBehaviour<OsAdapter> {
     /// snsType arrives as 0 to 3 in enum order; any other value leaves it at None.
     /// </summary>
     public void didSnsShare(string message) {
-        var tuple = (Json.Deserialize(message) as IDictionary<string, System.Object>);
-        long complationId = (long)tuple["complationId"];
-        long snsType = (long)tuple["snsType"];
-        bool isSuccess = (bool)tuple["isSuccess"];
+        var json = (Json.Deserialize(message) as IDictionary<string, System.Object>);
+        long complationId = (long)json["complationId"];
+        long snsType = (long)json["snsType"];
+        bool isSuccess = (bool)json["isSuccess"];
 
         SnsType setSnsType = SnsType.None;
         switch (snsType) {
@@ -205,9 +205,9 @@ public class OsAdapter : SingletonMonoBehaviour<OsAdapter> {
     }
     
     public void didSelectDialog(string message) {
-        var tuple = (Json.Deserialize(message) as IDictionary<string, System.Object>);
-        long complationId = (long)tuple["complationId"];
-        bool isYes = (bool)tuple["isYes"];
+        var json = (Json.Deserialize(message) as IDictionary<string, System.Object>);
+        long complationId = (long)json["complationId"];
+        bool isYes = (bool)json["isYes"];
         
         var complation = (SelectComplation)selectComplationHash[(int)complationId];
         complation(isYes);
@@ -237,9 +237,9 @@ public class OsAdapter : SingletonMonoBehaviour<OsAdapter> {
     }
 
     public void didShareAnyService(string message) {
-        var tuple = (Json.Deserialize(message) as IDictionary<string, System.Object>);
-        long complationId = (long)tuple["complationId"];
-        bool isSuccess = (bool)tuple["isSuccess"];
+        var json = (Json.Deserialize(message) as IDictionary<string, System.Object>);
+        long complationId = (long)json["complationId"];
+        bool isSuccess = (bool)json["isSuccess"];
         
         var complation = (ShareWithAnyServiceComplation)shareWithAnyServiceComplationHash[(int)complationId];
         complation(isSuccess);

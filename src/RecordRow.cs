@@ -45,7 +45,7 @@ public class RecordRow : MonoBehaviour {
 	/// Uses the row stored by the Row setter, so Row must be set first.
 	/// </summary>
 	public void OnPushRecordRow() {
-		var recordPrefab = Instantiate(RecordPrefab);
-		recordPrefab.GetComponent<Record>().RecordIndex = row;
+		var recordObject = Instantiate(RecordPrefab);
+		recordObject.GetComponent<Record>().RecordIndex = row;
 	}
 }

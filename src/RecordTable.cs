@@ -8,9 +8,9 @@ public class RecordTable : MonoBehaviour {
 	private void Start () {
 		if (SingletonMonoBehaviour<GameData>.Instance.saveData.recordDatas != null) {
 			for (int x = 0; x < SingletonMonoBehaviour<GameData>.Instance.saveData.recordDatas.Length; x++) {
-				var rrp = Instantiate (RecordRowPrefab);
-				rrp.GetComponent<RecordRow> ().Row = x;
-				rrp.transform.parent = RowContainer.transform;
+				var recordRowObject = Instantiate (RecordRowPrefab);
+				recordRowObject.GetComponent<RecordRow> ().Row = x;
+				recordRowObject.transform.parent = RowContainer.transform;
 			}
 		}
 	}
